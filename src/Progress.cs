@@ -1,0 +1,39 @@
+using System;
+using Gtk;
+
+public class Progress : ProgressBar {
+
+    public bool Mode;
+    public uint Timer;
+
+    public Progress() {
+        Mode=true;
+        Text=string.Empty;
+        Orientation=ProgressBarOrientation.LeftToRight;
+        // Ticks every 100 ms until OnQuit removes the source; returning true below keeps it
+        // running.
+        Timer=GLib.Timeout.Add(100, ProgressTimeout);
+    }
+
+    public virtual void OnQuit() {
+        GLib.Source.Remove(Timer);
+    }
+
+    public virtual bool ProgressTimeout() {
+        var fraction=0.0;
+        var step=0.0;
+        if (Mode) {
+            Pulse();
+        }
+        else {
+            // In determinate mode the value is computed and wrapped past 1.0, but Fraction itself
+            // is never assigned.
+            fraction=Fraction + 0.010;
+            if (fraction > 1.00) {
+                fraction=0.0;
+            }
+            step=fraction;
+        }
+        return true;
+    }
+}

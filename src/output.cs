@@ -1,0 +1,45 @@
+using Gdk;
+using GLib;
+using Gtk;
+/// <summary>
+/// Read-only log pane; the "Red" tag only enlarges text size and colours nothing.
+/// </summary>
+public class Output :  ScrolledWindow{
+	public Output() {
+		Output self = null;
+		TextTagTable table = null;
+		TextTag redText = null;
+		TextView tv = null;
+		self = this;
+		self.HeightRequest = 20;
+		self.SetPolicy(PolicyType.Automatic, PolicyType.Automatic);
+		table = new TextTagTable();
+		redText = new TextTag("Red");
+		redText.Size = 25;
+		table.Add(redText);
+		Buffer = new TextBuffer(table);
+		tv = new TextView(Buffer);
+		tv.Editable = (false);
+		tv.CursorVisible = (false);
+		tv.WrapMode = WrapMode.WordChar;
+		self.Add(tv);
+		return;
+	}
+	public virtual void Append(object sender, CommandDataEventArgs e) {
+		if (global::Cobra.Core.CobraCore._willCheckNil && e == null) {
+			throw new global::System.ArgumentNullException("e");
+		}
+		// Append can be called from a command's worker thread, so the insert is posted to the GTK
+		// main loop; touching the buffer off that thread is not allowed.
+		Gtk.Application.Invoke(delegate {
+			Buffer.InsertAtCursor(e.Data + "\n");
+		});
+		return;
+	}
+	public virtual void Clear(object sender, object e) {
+		Buffer.Clear();
+		return;
+	}
+	public TextBuffer Buffer;
+	private int _ih_invariantGuard;
+}
