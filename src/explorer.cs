@@ -1,3 +1,8 @@
+/// <summary>The kind of an explorer item; it picks the icon and the view.</summary>
+public enum FileType {
+    NONE, FILE, DIRECTORY, PROJECT, MUSIC, IMAGE, XML, JSON
+}
+
 /// <summary>An item in the explorer ie a project/directory/file.</summary>
 public class ExplorerItem {
 

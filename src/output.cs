@@ -2,6 +2,15 @@ using Gdk;
 using GLib;
 using Gtk;
 /// <summary>
+/// Carries one line of a command's output to Output.Append.
+/// </summary>
+public class CommandDataEventArgs :  System.EventArgs{
+	public string Data;
+	public CommandDataEventArgs(string data) {
+		Data = data;
+	}
+}
+/// <summary>
 /// Read-only log pane; the "Red" tag only enlarges text size and colours nothing.
 /// </summary>
 public class Output :  ScrolledWindow{

@@ -80,7 +80,7 @@ public class XBar : HBox {
     /// </summary>
     public virtual void SetTitle(string path) {
         StringBuilder sb = new StringBuilder();
-        PName = Path.GetFileName(path);
+        PName = System.IO.Path.GetFileName(path);
         if (PName != null) {
             sb.Append(PName);
             ProjectName.Text = sb.ToString();
@@ -93,7 +93,7 @@ public class XBar : HBox {
     /// </summary>
     public virtual void SetFile(string path) {
         StringBuilder sb = new StringBuilder();
-        FName = Path.GetFileName(path);
+        FName = System.IO.Path.GetFileName(path);
         if (FName != null && PName != null) {
             sb.Append(PName);
             sb.Append(" - ");

@@ -77,7 +77,7 @@ public class XTabLabel : EventBox {
         HeightRequest = 30;
 
         File = file;
-        string fName = Path.GetFileName(File);
+        string fName = System.IO.Path.GetFileName(File);
 
         Label = new Gtk.Label();
         // The name is inserted into markup unescaped, so characters such as '<' or '&' in a file
