@@ -112,6 +112,10 @@ public class XTabLabel : EventBox {
     }
 
     public virtual void Leave(object sender, object e) {
+        // Moving onto the close icon is not leaving the tab; hiding the icon there would make the
+        // pointer enter and leave again without end.
+        if (((LeaveNotifyEventArgs)e).Event.Detail == Gdk.NotifyType.Inferior)
+            return;
         Gdk.Color color = new Gdk.Color(0, 0, 0);
         Label.ModifyFg(Gtk.StateType.Normal, color);
         Btn.Hide();
@@ -177,12 +181,12 @@ public class XTab : HBox {
     }
 
     /// <summary>
-    /// The sender is the close icon; its parent is the HBox inside the tab.
+    /// The sender is the close icon; its parent is the HBox inside the tab, whose parent is the tab.
     /// </summary>
     public virtual void CloseTab(object sender, object e) {
         XTabLabel label = new XTabLabel("this");
         foreach (object i in TabList) {
-            if (object.ReferenceEquals(i, ((Widget)sender).Parent))
+            if (object.ReferenceEquals(i, ((Widget)sender).Parent.Parent))
                 label = (XTabLabel)i;
         }
         label.Destroy();
