@@ -46,6 +46,7 @@ public class XTool : HBox {
         Combo = ComboBox.NewText();
         Combo.AppendText("Debug");
         Combo.AppendText("Release");
+        Combo.Changed += OnComboBoxChanged;
         Run = new XButton(new Gtk.Image(asm, "run.png"), "Run");
         Todo = new XButton(new Gtk.Image(asm, "todo.png"), "Todo");
 
