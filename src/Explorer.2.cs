@@ -88,6 +88,7 @@ public class Explorer :  ScrolledWindow{
 		self.Add(_tv);
 		// Filling the tree inside the constructor needs _root and _prjList already set.
 		AddProject(@"C:/CODE/CobraIDE");
+		InitProjects();
 		// Postconditions: every field the renderers and handlers use must be non-null once
 		// construction ends.
 		if (global::Cobra.Core.CobraCore._willCheckNil) {
@@ -152,6 +153,7 @@ public class Explorer :  ScrolledWindow{
 		if (global::Cobra.Core.CobraCore._willCheckNil && prj == null) {
 			throw new global::System.ArgumentNullException("prj");
 		}
+		AddProject(prj);
 		return;
 	}
 	/// <summary>
@@ -296,6 +298,8 @@ public class Explorer :  ScrolledWindow{
 		}
 		return;
 	}
+	// Connected before the TreeView's own handler, which stops every button press it takes.
+	[GLib.ConnectBefore]
 	public virtual void RightClicked(object sender, ButtonPressEventArgs e) {
 		uint RIGHT_CLICK = 0;
 		if (global::Cobra.Core.CobraCore._willCheckNil && e == null) {
