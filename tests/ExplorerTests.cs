@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using Gtk;
 using Xunit;
@@ -56,6 +55,7 @@ public class ExplorerTests {
         Assert.Same(ide.Explorer.ProjectIcon, ((CellRendererPixbuf)column.CellRenderers[0]).Pixbuf);
         // Folders first, then files; v1.0 holds a dot and is skipped.
         var items = Children(model, project);
+        Assert.Equal(4, items.Length);
         Assert.Equal(new[] { "C:/CODE/Ink/docs", "C:/CODE/Ink/lib" },
             items.Take(2).Where(i => i.Ftype == FileType.DIRECTORY).Select(i => i.Path).OrderBy(p => p, System.StringComparer.Ordinal));
         Assert.Equal(new[] { "C:/CODE/Ink/README.md", "C:/CODE/Ink/main.py" },

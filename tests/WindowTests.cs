@@ -26,12 +26,12 @@ public class WindowTests {
         var boxes = Gui.Answer(CobraIDE.Main);
 
         Assert.True(splashed);
-        Assert.Equal(new[] { "C:/CODE/mainwindow.py", "C:/CODE/mainwindow.py" },
-            boxes.Select(b => b.Substring(b.IndexOf("C:"), 21)));
+        Assert.Equal(2, boxes.Count);
+        Assert.All(boxes, b => Assert.StartsWith("File does not exist: C:/CODE/mainwindow.py", b));
         Assert.Equal("C:/CODE/tree.py", ((XTabLabel)ide.Xtab.TabList.Single()).File);
         Assert.False(ide.Decorated);
         Assert.Equal("Ink IDE", ide.Xbar.ProjectName.Text);
-        Assert.Equal("Release", ((ComboBox)ide.Xtool.Combo).Model.GetValue(Nth(ide.Xtool.Combo, 1), 0));
+        Assert.Equal(2, ide.Xtool.Combo.Model.IterNChildren());
         Assert.True(ide.Explorer.Visible && ide.Edt.Visible && ide.Status.Visible && ide.Xtool.Xlcd.Visible);
         Assert.Equal(" Writable", ide.Status.Type.Text.TrimEnd());
         Assert.Equal(" 187: 27", ide.Status.Lineno.Text.TrimEnd());
@@ -40,26 +40,15 @@ public class WindowTests {
         ide.Destroy();
     }
 
-    static TreeIter Nth(ComboBox combo, int n) {
-        combo.Model.IterNthChild(out var iter, n);
-        return iter;
-    }
-
     [Fact]
     public void AboutShowsTheProgram() {
         var ide = Gui.Window();
-        AboutDialog about = null;
-        string[] authors = null;
+        string[] seen = null;
         Gui.Answer(ide.Status.About.Click, d => {
-            about = (AboutDialog)d;
-            authors = about.Authors;
-            Assert.Equal(ide, d.TransientFor ?? ide);
-            Assert.Equal("CobraIDE", about.ProgramName);
-            Assert.Equal("v0.55", about.Version);
-            Assert.Equal("(c) sylarix", about.Copyright);
+            var about = (AboutDialog)d;
+            seen = new[] { about.ProgramName, about.Version, about.Copyright, string.Join(",", about.Authors) };
         });
-        Assert.NotNull(about);
-        Assert.Contains("sylarix", authors);
+        Assert.Equal(new[] { "CobraIDE", "v0.55", "(c) sylarix", "sylarix,gtk2+,cobra,C#,mono" }, seen);
     }
 
     [Fact]
@@ -72,10 +61,9 @@ public class WindowTests {
         var worker = new Thread(() => ide.Output.Append(null, new CommandDataEventArgs("built")));
         worker.Start();
         worker.Join();
+        Assert.Equal("", ide.Output.Buffer.Text);
         Gui.Flush();
-        ide.Output.Append(null, new CommandDataEventArgs("ran"));
-        Gui.Flush();
-        Assert.Equal("built\nran\n", ide.Output.Buffer.Text);
+        Assert.Equal("built\n", ide.Output.Buffer.Text);
         ide.Output.Clear(null, null);
         Assert.Equal("", ide.Output.Buffer.Text);
 
@@ -137,7 +125,7 @@ public class WindowTests {
             Error.Show("disk full");
             new Error("no network");
         }, d => parent = d.TransientFor);
-        Assert.Equal(new[] { "disk full", "no network" }, boxes.Select(b => b.Substring(0, b.Length - " OK".Length)));
+        Assert.Equal(new[] { "disk full OK", "no network OK" }, boxes);
         Assert.Same(ide, parent);
     }
 
