@@ -26,45 +26,22 @@ namespace Cobra.Core {
     /// <summary>Where a check sits in the Cobra source.</summary>
     public class SourceSite {
 
-        public string FileName;
-        public int LineNum;
-        public string ClassName;
-        public string MemberName;
-        public object ThisObj;
+        readonly string text;
 
         public SourceSite(string fileName, int lineNum, string className, string memberName, object thisObj) {
-            FileName = fileName;
-            LineNum = lineNum;
-            ClassName = className;
-            MemberName = memberName;
-            ThisObj = thisObj;
+            text = $"{fileName}:{lineNum} in {className}.{memberName}";
         }
 
         public override string ToString() {
-            return $"{FileName}:{LineNum} in {ClassName}.{MemberName}";
+            return text;
         }
     }
 
     /// <summary>A failed assert; expressions holds the checked source text and its values.</summary>
     public class AssertException : Exception {
 
-        public SourceSite SourceSite;
-        public object[] Expressions;
-        public object ThisObj;
-        public object Info;
-
         public AssertException(SourceSite sourceSite, object[] expressions, object thisObj, object info)
             : base($"assert failed at {sourceSite}: {expressions[1]}") {
-            SourceSite = sourceSite;
-            Expressions = expressions;
-            ThisObj = thisObj;
-            Info = info;
-        }
-    }
-
-    public class NullCheckException : NullReferenceException {
-
-        public NullCheckException(string message) : base(message) {
         }
     }
 
@@ -83,7 +60,7 @@ namespace Cobra.Core {
         /// <summary>Gives the value back, or throws naming the source text and its site when it is null.</summary>
         public static T CheckNonNil<T>(object obj, string sourceText, T value, string fileName, int lineNum, string className, string memberName, object thisObj) {
             if (value == null)
-                throw new NullCheckException($"{sourceText} is nil at {new SourceSite(fileName, lineNum, className, memberName, thisObj)}");
+                throw new NullReferenceException($"{sourceText} is nil at {new SourceSite(fileName, lineNum, className, memberName, thisObj)}");
             return value;
         }
 
