@@ -51,8 +51,11 @@ public class Editor :  global::Mono.TextEditor.TextEditor{
 		if (global::Cobra.Core.CobraCore._willCheckNil && file == null) {
 			throw new global::System.ArgumentNullException("file");
 		}
+		string previous = _file;
 		_file = file;
-		Load();
+		if (!Load()) {
+			_file = previous;
+		}
 		return;
 	}
 	public virtual void Reload(object sender, ChangeFileEventArgs e) {
@@ -61,21 +64,24 @@ public class Editor :  global::Mono.TextEditor.TextEditor{
 		}
 		// Switches to the file named by the event and reloads it, discarding unsaved text in the
 		// buffer.
+		string previous = _file;
 		_file = e.File;
-		Load();
+		if (!Load()) {
+			_file = previous;
+		}
 		return;
 	}
 	/// <summary>
-	/// If the read fails, the previous document text stays while _file already names the new file,
-	/// so Save would write the old text there.
+	/// If the read fails, the previous document text stays and false is returned, so the callers
+	/// keep _file on the file that the text came from.
 	/// </summary>
-	public virtual void Load() {
-		IOException ioe = null;
+	public virtual bool Load() {
+		System.Exception ioe = null;
 		string text = null;
 		bool success = true;
 		try {
 			text = System.IO.File.ReadAllText(_file);
-		} catch (IOException ex) {
+		} catch (System.Exception ex) when (ex is IOException || ex is System.UnauthorizedAccessException) {
 			success = false;
 			ioe = ex;
 			new Error("I/O Error: " + ioe.Message);
@@ -84,13 +90,13 @@ public class Editor :  global::Mono.TextEditor.TextEditor{
 				Document.Text = (text);
 			}
 		}
-		return;
+		return success;
 	}
 	public virtual void Save() {
-		IOException ioe = null;
+		System.Exception ioe = null;
 		try {
 			System.IO.File.WriteAllText(_file, Document.Text);
-		} catch (IOException ex) {
+		} catch (System.Exception ex) when (ex is IOException || ex is System.UnauthorizedAccessException) {
 			ioe = ex;
 			new Error("I/O Error: " + ioe.Message);
 		}

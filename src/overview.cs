@@ -42,23 +42,28 @@ public class OverView :  HBox{
 			throw new global::System.ArgumentNullException("file");
 		}
 		// The argument is a folder; the panel always targets its README.md.
+		string previous = _file;
 		_file = System.IO.Path.Combine(file, "README.md");
-		// With no README the previous text stays in the editor, while _file already points at the
-		// new path, so the next edit creates that file.
+		// With no README the editor is emptied, so the next edit creates that file with only what
+		// was typed.
 		if (System.IO.File.Exists(_file)) {
-			Load();
+			if (!Load()) {
+				_file = previous;
+			}
+		} else {
+			Edt.Document.Text = ("");
 		}
 		Show();
 		return;
 	}
-	public virtual void Load() {
-		IOException ioe = null;
+	public virtual bool Load() {
+		System.Exception ioe = null;
 		string text = null;
 		bool success = true;
-		// On a read failure the document text is left as it was.
+		// On a read failure the document text is left as it was and false is returned.
 		try {
 			text = System.IO.File.ReadAllText(_file);
-		} catch (IOException ex) {
+		} catch (System.Exception ex) when (ex is IOException || ex is System.UnauthorizedAccessException) {
 			success = false;
 			ioe = ex;
 			new Error("I/O Error: " + ioe.Message);
@@ -67,13 +72,13 @@ public class OverView :  HBox{
 				Edt.Document.Text = (text);
 			}
 		}
-		return;
+		return success;
 	}
 	public virtual void Save() {
-		IOException ioe = null;
+		System.Exception ioe = null;
 		try {
 			System.IO.File.WriteAllText(_file, Edt.Document.Text);
-		} catch (IOException ex) {
+		} catch (System.Exception ex) when (ex is IOException || ex is System.UnauthorizedAccessException) {
 			ioe = ex;
 			new Error("I/O Error: " + ioe.Message);
 		}

@@ -78,12 +78,12 @@ public class ExplorerTests {
     }
 
     [Fact]
-    public void ProjectWithoutReadmeKeepsTheTextAndAFailedWriteIsShown() {
+    public void ProjectWithoutReadmeShowsNoTextAndAFailedWriteIsShown() {
         var ide = Gui.Window();
         Select(ide, "C:/CODE/Ink");
         // C:/CODE/CobraIDE does not exist: no README to read, and none can be written.
         Select(ide, "C:/CODE/CobraIDE");
-        Assert.Equal("# Ink", ide.Overview.Edt.Document.Text);
+        Assert.Equal("", ide.Overview.Edt.Document.Text);
 
         var boxes = Gui.Answer(() => ide.Overview.Edt.Buffer.InsertAtCursor("!"));
         Assert.StartsWith("I/O Error: ", Assert.Single(boxes));
@@ -113,6 +113,9 @@ public class ExplorerTests {
         var boxes = Gui.Answer(() => Select(ide, "C:/CODE/Ink/lib/util.py"));
         Assert.StartsWith("I/O Error: ", Assert.Single(boxes));
         Assert.Equal("print(1)", ide.Edt.Document.Text);
+        // The text is saved back to the file that it came from.
+        ide.Edt.Save();
+        Assert.False(System.IO.File.Exists("C:/CODE/Ink/lib/util.py"));
     }
 
     [Fact]
