@@ -222,9 +222,8 @@ public class Explorer :  ScrolledWindow{
 		return;
 	}
 	/// <summary>
-	/// Recursively appends subfolders first, then files, under parent. Folders whose full path
-	/// contains a dot are skipped with their whole subtree, which also drops any folder under a
-	/// dotted parent path. Unreadable folders throw from Directory calls.
+	/// Recursively appends subfolders first, then files, under parent. Folders whose name contains a
+	/// dot are skipped with their whole subtree. Unreadable folders throw from Directory calls.
 	/// </summary>
 	public virtual void GetTree(TreeIter parent, string path) {
 		string[] dirs = null;
@@ -238,7 +237,7 @@ public class Explorer :  ScrolledWindow{
 		dirs = Directory.GetDirectories(path);
 		foreach (string subdir in dirs) {
 			dir = subdir;
-			if ((dir.Contains(".") == false)) {
+			if ((System.IO.Path.GetFileName(dir).Contains(".") == false)) {
 				child = _root.AppendValues(parent, new Dir(dir));
 				GetTree(child, dir);
 			}

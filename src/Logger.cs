@@ -9,9 +9,13 @@ public class Logger {
 
     public static ILog Log {
         get {
-            // Frame 1 is the caller of this getter, so each calling method gets a logger named
-            // after itself.
-            var callingFrame=new System.Diagnostics.StackTrace().GetFrame(1);
+            // The first frame outside Logger is the calling method, so each one gets a logger named
+            // after itself, also through the helpers below.
+            var trace=new System.Diagnostics.StackTrace();
+            var frame=1;
+            while (trace.GetFrame(frame).GetMethod().DeclaringType == typeof(Logger))
+                frame++;
+            var callingFrame=trace.GetFrame(frame);
             var callingMethod=callingFrame.GetMethod();
             var callingMethodName = new StringBuilder();
             callingMethodName.AppendFormat("{0}.{1}", callingMethod.ReflectedType.FullName, callingMethod.Name);
@@ -38,10 +42,6 @@ public class Logger {
         return LogManager.GetLogger(loggerName);
     }
 
-    /// <summary>
-    /// Each helper builds its logger from the stack, so the name is this helper, not the code that
-    /// called it.
-    /// </summary>
     public static void Debug(string text) {
         Log.Debug(text);
     }

@@ -26,13 +26,13 @@ public class Progress : ProgressBar {
             Pulse();
         }
         else {
-            // In determinate mode the value is computed and wrapped past 1.0, but Fraction itself
-            // is never assigned.
+            // In determinate mode the bar advances by 0.01 a tick and wraps past 1.0.
             fraction=Fraction + 0.010;
             if (fraction > 1.00) {
                 fraction=0.0;
             }
             step=fraction;
+            Fraction=step;
         }
         return true;
     }

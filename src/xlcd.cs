@@ -30,7 +30,7 @@ public class XLcd : DrawingArea {
         gr.Stroke();
 
         gr.Color = C("#bac3c8");
-        DrawRoundedRectangle(gr, 1, 1, w - 1, h - 1, 5);
+        DrawRoundedRectangle(gr, 1, 1, w - 2, h - 2, 5);
         gr.LineWidth = 1;
         gr.Stroke();
 

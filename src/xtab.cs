@@ -80,9 +80,7 @@ public class XTabLabel : EventBox {
         string fName = System.IO.Path.GetFileName(File);
 
         Label = new Gtk.Label();
-        // The name is inserted into markup unescaped, so characters such as '<' or '&' in a file
-        // name affect parsing.
-        Label.Text = "<b>" + fName + "</b>";
+        Label.Text = "<b>" + GLib.Markup.EscapeText(fName) + "</b>";
         Label.UseMarkup = true;
 
         Btn = new XTabClose();

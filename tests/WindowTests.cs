@@ -111,9 +111,10 @@ public class WindowTests {
         });
         var lines = printed.Trim().Split('\n');
         Assert.Equal(5, lines.Length);
-        Assert.Contains("DEBUG Logger.Debug", lines[0]);
+        Assert.Contains("DEBUG WindowTests", lines[0]);
+        Assert.Contains("LoggerWritesThroughTheConfiguredAppender", lines[0]);
         Assert.EndsWith("- one", lines[0].TrimEnd());
-        Assert.Contains("FATAL Logger.Fatal", lines[4]);
+        Assert.Contains("FATAL WindowTests", lines[4]);
         Assert.EndsWith("- five", lines[4].TrimEnd());
     }
 
