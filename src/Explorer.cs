@@ -57,10 +57,8 @@ public class CurrentItemEventArgs :  System.EventArgs{
 /// </summary>
 public class Explorer :  ScrolledWindow{
 	public Explorer() {
-		Explorer self = null;
-		self = this;
-		self.WidthRequest = 15;
-		self.SetPolicy(PolicyType.Automatic, PolicyType.Automatic);
+		WidthRequest = 15;
+		SetPolicy(PolicyType.Automatic, PolicyType.Automatic);
 		// Placeholder item so CurrentItem is never null before the first selection, which
 		// DoubleClicked relies on.
 		CurrentItem = new ExplorerItem("C:");
@@ -72,7 +70,7 @@ public class Explorer :  ScrolledWindow{
 		FileIcon = new Pixbuf(resources, "file.png");
 		// One model column of type ExplorerItem; name and icon are derived per row by the data
 		// functions instead of being stored.
-		_root = new TreeStore(new global::System.Type[]{typeof(ExplorerItem)});
+		_root = new TreeStore(typeof(ExplorerItem));
 		_tv = new TreeView(_root);
 		_tv.EnableSearch = (true);
 		_tv.HeadersClickable = (true);
@@ -82,10 +80,10 @@ public class Explorer :  ScrolledWindow{
 		_tv.RowActivated += DoubleClicked;
 		// Button presses must be added to the event mask or RightClicked would not receive them.
 		_tv.AddEvents((int)EventMask.ButtonPressMask);
-		(_tv as Widget).ButtonPressEvent += RightClicked;
+		_tv.ButtonPressEvent += RightClicked;
 		// The column needs _tv to exist, so it is set up after the view is created.
 		InitColumn();
-		self.Add(_tv);
+		Add(_tv);
 		// Filling the tree inside the constructor needs _root and _prjList already set.
 		AddProject(@"C:/CODE/CobraIDE");
 		InitProjects();
@@ -139,12 +137,10 @@ public class Explorer :  ScrolledWindow{
 		return;
 	}
 	public virtual void InitProjects() {
-		string item = "";
 		// An empty project list just skips the loop.
 		if (Config.Projects.Count != 0) {
 			foreach (string project in Config.Projects) {
-				item = project;
-				CreateProject(item);
+				CreateProject(project);
 			}
 		}
 		return;
@@ -213,7 +209,6 @@ public class Explorer :  ScrolledWindow{
 		if (global::Cobra.Core.CobraCore._willCheckNil && prjpath == null) {
 			throw new global::System.ArgumentNullException("prjpath");
 		}
-		child = default(TreeIter);
 		_prjList.Add(prjpath);
 		child = _root.AppendValues(new Project(prjpath));
 		if (Directory.Exists(prjpath)) {
@@ -227,24 +222,20 @@ public class Explorer :  ScrolledWindow{
 	/// </summary>
 	public virtual void GetTree(TreeIter parent, string path) {
 		string[] dirs = null;
-		string dir = "";
 		TreeIter child = default(TreeIter);
 		string[] files = null;
-		string file = "";
 		if (global::Cobra.Core.CobraCore._willCheckNil && path == null) {
 			throw new global::System.ArgumentNullException("path");
 		}
 		dirs = Directory.GetDirectories(path);
-		foreach (string subdir in dirs) {
-			dir = subdir;
+		foreach (string dir in dirs) {
 			if ((System.IO.Path.GetFileName(dir).Contains(".") == false)) {
 				child = _root.AppendValues(parent, new Dir(dir));
 				GetTree(child, dir);
 			}
 		}
 		files = Directory.GetFiles(path);
-		foreach (string entry in files) {
-			file = entry;
+		foreach (string file in files) {
 			_root.AppendValues(parent, new File(file));
 		}
 		return;
@@ -268,7 +259,6 @@ public class Explorer :  ScrolledWindow{
 		TreeModel model = null;
 		TreeSelection sel = null;
 		object val = null;
-		iter = default(TreeIter);
 		// The sender must be the TreeSelection, as wired in the constructor.
 		sel = (TreeSelection)global::Cobra.Core.CobraImp.CheckNonNil<object>(this, "sender", sender, "C:\\CODE\\cobraIDE\\explorer.cobra", 189, "Explorer", "onSelectionChanged", this);
 		if (sel.GetSelected(out model, out iter)) {
@@ -276,7 +266,7 @@ public class Explorer :  ScrolledWindow{
 			CurrentItem = (ExplorerItem)global::Cobra.Core.CobraImp.CheckNonNil<object>(this, "val", val, "C:\\CODE\\cobraIDE\\explorer.cobra", 192, "Explorer", "onSelectionChanged", this);
 			CurrentItemEventHandler currentItemEvent = CurrentItemEvent;
 			if (currentItemEvent != null) {
-				currentItemEvent((object)this, new CurrentItemEventArgs(CurrentItem));
+				currentItemEvent(this, new CurrentItemEventArgs(CurrentItem));
 			}
 		}
 		return;
@@ -292,7 +282,7 @@ public class Explorer :  ScrolledWindow{
 		if (CurrentItem.Ftype.Equals(FileType.FILE)) {
 			CurrentFileEventHandler currentFileEvent = CurrentFileEvent;
 			if (currentFileEvent != null) {
-				currentFileEvent((object)this, new CurrentFileEventArgs(CurrentItem.Path));
+				currentFileEvent(this, new CurrentFileEventArgs(CurrentItem.Path));
 			}
 		}
 		return;
@@ -300,12 +290,11 @@ public class Explorer :  ScrolledWindow{
 	// Connected before the TreeView's own handler, which stops every button press it takes.
 	[GLib.ConnectBefore]
 	public virtual void RightClicked(object sender, ButtonPressEventArgs e) {
-		uint RIGHT_CLICK = 0;
+		const uint RIGHT_CLICK = 3;
 		if (global::Cobra.Core.CobraCore._willCheckNil && e == null) {
 			throw new global::System.ArgumentNullException("e");
 		}
 		global::Cobra.Core.CobraImp.PrintLine(global::Cobra.Core.CobraImp._printStringMaker.MakeString("buttonPress"));
-		RIGHT_CLICK = 3u;
 		// GDK numbers mouse buttons from 1, so button 3 is the right button.
 		if ((e.Event.Button == RIGHT_CLICK)) {
 			global::Cobra.Core.CobraImp.PrintLine(global::Cobra.Core.CobraImp._printStringMaker.MakeString("right click"));
@@ -337,7 +326,7 @@ public class Explorer :  ScrolledWindow{
 	}
 	public event CurrentFileEventHandler CurrentFileEvent;
 	public event CurrentItemEventHandler CurrentItemEvent;
-	protected List<object> _prjList = new global::System.Collections.Generic.List<object>();
+	protected List<object> _prjList = new List<object>();
 	protected TreeStore _root;
 	protected TreeView _tv;
 	public Pixbuf ProjectIcon;

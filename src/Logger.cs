@@ -22,7 +22,7 @@ public class Logger {
             var parameters=callingMethod.GetParameters();
             string[] parameterTypes=new string[parameters.Length];
             if (parameters.Length > 0) {
-                for (int i=0, parametersLength=parameters.Length; i < parametersLength; i++)
+                for (int i=0; i < parameters.Length; i++)
                     parameterTypes[i]=parameters[i].ToString();
                 // Parameter types are joined straight onto the method name with no separator, e.g.
                 // "Foo.Bar" plus "System.String s".

@@ -21,7 +21,6 @@ public class Progress : ProgressBar {
 
     public virtual bool ProgressTimeout() {
         var fraction=0.0;
-        var step=0.0;
         if (Mode) {
             Pulse();
         }
@@ -31,8 +30,7 @@ public class Progress : ProgressBar {
             if (fraction > 1.00) {
                 fraction=0.0;
             }
-            step=fraction;
-            Fraction=step;
+            Fraction=fraction;
         }
         return true;
     }

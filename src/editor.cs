@@ -76,14 +76,12 @@ public class Editor :  global::Mono.TextEditor.TextEditor{
 	/// keep _file on the file that the text came from.
 	/// </summary>
 	public virtual bool Load() {
-		System.Exception ioe = null;
 		string text = null;
 		bool success = true;
 		try {
 			text = System.IO.File.ReadAllText(_file);
-		} catch (System.Exception ex) when (ex is IOException || ex is System.UnauthorizedAccessException) {
+		} catch (System.Exception ioe) when (ioe is IOException || ioe is System.UnauthorizedAccessException) {
 			success = false;
-			ioe = ex;
 			new Error("I/O Error: " + ioe.Message);
 		} finally {
 			if (success) {
@@ -93,11 +91,9 @@ public class Editor :  global::Mono.TextEditor.TextEditor{
 		return success;
 	}
 	public virtual void Save() {
-		System.Exception ioe = null;
 		try {
 			System.IO.File.WriteAllText(_file, Document.Text);
-		} catch (System.Exception ex) when (ex is IOException || ex is System.UnauthorizedAccessException) {
-			ioe = ex;
+		} catch (System.Exception ioe) when (ioe is IOException || ioe is System.UnauthorizedAccessException) {
 			new Error("I/O Error: " + ioe.Message);
 		}
 		return;
@@ -111,7 +107,7 @@ public class Editor :  global::Mono.TextEditor.TextEditor{
 			Document.DocumentUpdated -= SetDirty;
 			System.EventHandler dirtyEvent = DirtyEvent;
 			if (dirtyEvent != null) {
-				dirtyEvent((object)this, new System.EventArgs());
+				dirtyEvent(this, new System.EventArgs());
 			}
 		}
 		return;

@@ -15,13 +15,11 @@ public class CommandDataEventArgs :  System.EventArgs{
 /// </summary>
 public class Output :  ScrolledWindow{
 	public Output() {
-		Output self = null;
 		TextTagTable table = null;
 		TextTag redText = null;
 		TextView tv = null;
-		self = this;
-		self.HeightRequest = 20;
-		self.SetPolicy(PolicyType.Automatic, PolicyType.Automatic);
+		HeightRequest = 20;
+		SetPolicy(PolicyType.Automatic, PolicyType.Automatic);
 		table = new TextTagTable();
 		redText = new TextTag("Red");
 		redText.Size = 25;
@@ -31,7 +29,7 @@ public class Output :  ScrolledWindow{
 		tv.Editable = (false);
 		tv.CursorVisible = (false);
 		tv.WrapMode = WrapMode.WordChar;
-		self.Add(tv);
+		Add(tv);
 		return;
 	}
 	public virtual void Append(object sender, CommandDataEventArgs e) {

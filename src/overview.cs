@@ -6,16 +6,14 @@ using Mono.TextEditor;
 /// </summary>
 public class OverView :  HBox{
 	public OverView() {
-		OverView self = null;
 		VBox vb = null;
 		ScrolledWindow scroll = null;
 		VBox host = null;
-		self = this;
 		// "None" keeps _file non-null before any project is shown.
 		_file = "None";
-		self.WidthRequest = 85;
-		self.HeightRequest = 90;
-		self.BorderWidth = 5;
+		WidthRequest = 85;
+		HeightRequest = 90;
+		BorderWidth = 5;
 		vb = new VBox();
 		scroll = new ScrolledWindow();
 		scroll.SetPolicy(PolicyType.Automatic, PolicyType.Automatic);
@@ -25,8 +23,8 @@ public class OverView :  HBox{
 		host = new VBox();
 		host.Add(new Label("Properties"));
 		Edt.Document.DocumentUpdated += SetDirty;
-		self.PackStart(vb, true, true, 0);
-		self.PackStart(host, false, false, 0);
+		PackStart(vb, true, true, 0);
+		PackStart(host, false, false, 0);
 		if (global::Cobra.Core.CobraCore._willCheckNil) {
 			if (global::Cobra.Core.CobraCore._willCheckAssert && _file == null) {
 				throw new global::Cobra.Core.AssertException(new global::Cobra.Core.SourceSite("C:\\CODE\\cobraIDE\\overview.cobra", 31, "OverView", "cue.init", this), new object[]{0, "_file is not nil", (_file != null), "_file", _file}, this, null);
@@ -57,15 +55,13 @@ public class OverView :  HBox{
 		return;
 	}
 	public virtual bool Load() {
-		System.Exception ioe = null;
 		string text = null;
 		bool success = true;
 		// On a read failure the document text is left as it was and false is returned.
 		try {
 			text = System.IO.File.ReadAllText(_file);
-		} catch (System.Exception ex) when (ex is IOException || ex is System.UnauthorizedAccessException) {
+		} catch (System.Exception ioe) when (ioe is IOException || ioe is System.UnauthorizedAccessException) {
 			success = false;
-			ioe = ex;
 			new Error("I/O Error: " + ioe.Message);
 		} finally {
 			if (success) {
@@ -75,11 +71,9 @@ public class OverView :  HBox{
 		return success;
 	}
 	public virtual void Save() {
-		System.Exception ioe = null;
 		try {
 			System.IO.File.WriteAllText(_file, Edt.Document.Text);
-		} catch (System.Exception ex) when (ex is IOException || ex is System.UnauthorizedAccessException) {
-			ioe = ex;
+		} catch (System.Exception ioe) when (ioe is IOException || ioe is System.UnauthorizedAccessException) {
 			new Error("I/O Error: " + ioe.Message);
 		}
 		return;

@@ -68,8 +68,8 @@ public class XLcd : DrawingArea {
         gr.MoveTo(w / 2.0 - text.Width, h / 4.0);
         gr.ShowText("Build");
 
-        ((IDisposable)gr.Target).Dispose();
-        ((IDisposable)gr).Dispose();
+        gr.Target.Dispose();
+        gr.Dispose();
     }
 
     /// <summary>

@@ -155,7 +155,7 @@ public class XTab : HBox {
     /// Null paths are ignored. Missing files get no tab and produce an Error instead.
     /// </summary>
     public virtual void AddTab(string path) {
-        if (!object.ReferenceEquals(path, null)) {
+        if (path != null) {
             if (System.IO.File.Exists(path)) {
                 XTabLabel tab = new XTabLabel(path);
                 tab.ButtonPressEvent += new ButtonPressEventHandler(ChangeTab);
