@@ -157,7 +157,7 @@ public class Explorer :  ScrolledWindow{
 	/// other type gets the file icon.
 	/// </summary>
 	public virtual void RenderIcon(TreeViewColumn column, CellRenderer cell, TreeModel model, TreeIter iter) {
-		ExplorerItem explorer = null;
+		ExplorerItem item = null;
 		CellRendererPixbuf renderer = null;
 		if (global::Cobra.Core.CobraCore._willCheckNil && column == null) {
 			throw new global::System.ArgumentNullException("column");
@@ -169,12 +169,12 @@ public class Explorer :  ScrolledWindow{
 			throw new global::System.ArgumentNullException("model");
 		}
 		// A row without an item fails here instead of throwing a null reference further on.
-		explorer = (ExplorerItem)global::Cobra.Core.CobraImp.CheckNonNil<object>(this, "model.getValue(iter, 0)", model.GetValue(iter, 0), "C:\\CODE\\cobraIDE\\explorer.cobra", 143, "Explorer", "renderIcon", this);
+		item = (ExplorerItem)global::Cobra.Core.CobraImp.CheckNonNil<object>(this, "model.getValue(iter, 0)", model.GetValue(iter, 0), "C:\\CODE\\cobraIDE\\explorer.cobra", 143, "Explorer", "renderIcon", this);
 		renderer = (CellRendererPixbuf)global::Cobra.Core.CobraImp.CheckNonNil<CellRenderer>(this, "cell", cell, "C:\\CODE\\cobraIDE\\explorer.cobra", 144, "Explorer", "renderIcon", this);
-		if (explorer.Ftype.Equals(FileType.PROJECT)) {
+		if (item.Ftype.Equals(FileType.PROJECT)) {
 			renderer.Pixbuf = ProjectIcon;
 		} else {
-			if (explorer.Ftype.Equals(FileType.DIRECTORY)) {
+			if (item.Ftype.Equals(FileType.DIRECTORY)) {
 				renderer.Pixbuf = DirIcon;
 			} else {
 				renderer.Pixbuf = FileIcon;
@@ -183,7 +183,7 @@ public class Explorer :  ScrolledWindow{
 		return;
 	}
 	public virtual void RenderName(TreeViewColumn column, CellRenderer cell, TreeModel model, TreeIter iter) {
-		ExplorerItem explorer = null;
+		ExplorerItem item = null;
 		CellRendererText renderer = null;
 		if (global::Cobra.Core.CobraCore._willCheckNil && column == null) {
 			throw new global::System.ArgumentNullException("column");
@@ -194,10 +194,10 @@ public class Explorer :  ScrolledWindow{
 		if (global::Cobra.Core.CobraCore._willCheckNil && model == null) {
 			throw new global::System.ArgumentNullException("model");
 		}
-		explorer = (ExplorerItem)global::Cobra.Core.CobraImp.CheckNonNil<object>(this, "model.getValue(iter, 0)", model.GetValue(iter, 0), "C:\\CODE\\cobraIDE\\explorer.cobra", 154, "Explorer", "renderName", this);
+		item = (ExplorerItem)global::Cobra.Core.CobraImp.CheckNonNil<object>(this, "model.getValue(iter, 0)", model.GetValue(iter, 0), "C:\\CODE\\cobraIDE\\explorer.cobra", 154, "Explorer", "renderName", this);
 		renderer = (CellRendererText)global::Cobra.Core.CobraImp.CheckNonNil<CellRenderer>(this, "cell", cell, "C:\\CODE\\cobraIDE\\explorer.cobra", 155, "Explorer", "renderName", this);
 		// Shows only the last path segment, e.g. "C:/CODE/a/b.cobra" is shown as "b.cobra".
-		renderer.Text = (System.IO.Path.GetFileName(explorer.Path));
+		renderer.Text = (System.IO.Path.GetFileName(item.Path));
 		return;
 	}
 	/// <summary>
