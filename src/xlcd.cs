@@ -25,37 +25,37 @@ public class XLcd : DrawingArea {
         int w = 344;
         int h = 46;
         DrawRoundedRectangle(gr, 0, 0, w, h, 5);
-        gr.Color = C("#606060");
+        gr.Color = HtmlColor("#606060");
         gr.LineWidth = 1;
         gr.Stroke();
 
-        gr.Color = C("#bac3c8");
+        gr.Color = HtmlColor("#bac3c8");
         DrawRoundedRectangle(gr, 1, 1, w - 2, h - 2, 5);
         gr.LineWidth = 1;
         gr.Stroke();
 
-        // The two colour lists are interleaved. t1 lines fall on even rows (2, 4, ..., 42) and t2
-        // lines on odd rows (3, 5, ..., 45). Together they make a one-pixel vertical gradient.
-        string[] t1 = new string[] { "#f0f8ff", "#eff7ff", "#f0f8fd", "#eff6fb", "#eef6fa", "#edf4f8", "#ebf1f7", "#e9f0f6", "#e4edf3", "#e3ebf2", "#e0e9f1", "#d6dee3", "#d7dde3", "#d6dde2", "#d6dce2", "#d5dce2", "#d5dbe1", "#d4dbe2", "#d2dbe2", "#cfdae3", "#cdd8e4" };
-        string[] t2 = new string[] { "#e8f1f9", "#eaf1f8", "#eaf0f6", "#e9eff4", "#e8eef3", "#e6edf1", "#e4eaf0", "#e1e9ef", "#dde7ec", "#dbe5eb", "#d1d9dd", "#d1d9dd", "#d1d8dc", "#d1d7dd", "#d1d8dc", "#d1d7dd", "#d0d7dc", "#cfd6dd", "#ced6dd", "#cbd5dd", "#c9d3de", "#c7d2de" };
+        // The two colour lists are interleaved: evenRows colours the even rows (2, 4, ..., 42) and
+        // oddRows the odd rows (3, 5, ..., 45). Together they make a one-pixel vertical gradient.
+        string[] evenRows = new string[] { "#f0f8ff", "#eff7ff", "#f0f8fd", "#eff6fb", "#eef6fa", "#edf4f8", "#ebf1f7", "#e9f0f6", "#e4edf3", "#e3ebf2", "#e0e9f1", "#d6dee3", "#d7dde3", "#d6dde2", "#d6dce2", "#d5dce2", "#d5dbe1", "#d4dbe2", "#d2dbe2", "#cfdae3", "#cdd8e4" };
+        string[] oddRows = new string[] { "#e8f1f9", "#eaf1f8", "#eaf0f6", "#e9eff4", "#e8eef3", "#e6edf1", "#e4eaf0", "#e1e9ef", "#dde7ec", "#dbe5eb", "#d1d9dd", "#d1d9dd", "#d1d8dc", "#d1d7dd", "#d1d8dc", "#d1d7dd", "#d0d7dc", "#cfd6dd", "#ced6dd", "#cbd5dd", "#c9d3de", "#c7d2de" };
 
-        for (int i = 0; i < t1.Length; i++) {
+        for (int i = 0; i < evenRows.Length; i++) {
             int pos = 2 * i;
-            gr.Color = C(t1[i]);
+            gr.Color = HtmlColor(evenRows[i]);
             gr.MoveTo(2, 2 + pos);
             gr.LineTo(w, 2 + pos);
             gr.Stroke();
         }
 
-        for (int i = 0; i < t2.Length; i++) {
+        for (int i = 0; i < oddRows.Length; i++) {
             int pos = 2 * i;
-            gr.Color = C(t2[i]);
+            gr.Color = HtmlColor(oddRows[i]);
             gr.MoveTo(2, 3 + pos);
             gr.LineTo(w, 3 + pos);
             gr.Stroke();
         }
 
-        gr.Color = C("#000000");
+        gr.Color = HtmlColor("#000000");
         gr.LineWidth = 1;
         // This path is never stroked; the MoveTo below starts a new point, so no line is drawn.
         gr.MoveTo(5, h / 2.0);
@@ -76,7 +76,7 @@ public class XLcd : DrawingArea {
     /// Converts "#rrggbb" into Cairo's 0..1 channels with full alpha, e.g. "#606060" gives 96/255,
     /// about 0.376.
     /// </summary>
-    public virtual Cairo.Color C(string html) {
+    public virtual Cairo.Color HtmlColor(string html) {
         System.Drawing.Color color = System.Drawing.ColorTranslator.FromHtml(html);
         return new Cairo.Color(color.R / 255.0, color.G / 255.0, color.B / 255.0, 1.0);
     }
