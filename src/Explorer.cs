@@ -18,7 +18,6 @@ public class Dir :  ExplorerItem{
 		Ftype = FileType.DIRECTORY;
 		return;
 	}
-	private int _ih_invariantGuard;
 }
 /// <summary>
 /// Tree node for a plain file; only items tagged FILE raise CurrentFileEvent on double-click.
@@ -31,7 +30,6 @@ public class File :  ExplorerItem{
 		Ftype = FileType.FILE;
 		return;
 	}
-	private int _ih_invariantGuard;
 }
 /// <summary>
 /// Carries the newly selected tree item to CurrentItemEvent subscribers; Item is never null once
@@ -49,7 +47,6 @@ public class CurrentItemEventArgs :  System.EventArgs{
 		}
 		return;
 	}
-	private int _ih_invariantGuard;
 }
 /// <summary>
 /// Scrollable project tree; every row holds one ExplorerItem in column 0, and both cell renderers
@@ -333,5 +330,4 @@ public class Explorer :  ScrolledWindow{
 	public Pixbuf DirIcon;
 	public Pixbuf FileIcon;
 	public ExplorerItem CurrentItem;
-	private int _ih_invariantGuard;
 }

@@ -114,5 +114,4 @@ public class Editor :  global::Mono.TextEditor.TextEditor{
 	}
 	protected string _file;
 	public event System.EventHandler DirtyEvent;
-	private int _ih_invariantGuard;
 }

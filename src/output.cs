@@ -48,5 +48,4 @@ public class Output :  ScrolledWindow{
 		return;
 	}
 	public TextBuffer Buffer;
-	private int _ih_invariantGuard;
 }

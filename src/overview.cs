@@ -89,5 +89,4 @@ public class OverView :  HBox{
 	}
 	protected string _file;
 	public global::Mono.TextEditor.TextEditor Edt;
-	private int _ih_invariantGuard;
 }
