@@ -2,7 +2,7 @@ using System.Linq;
 using Gtk;
 using Xunit;
 
-/// <summary>Jobs 2 to 9: the explorer, the editor, the overview and the tabs.</summary>
+/// <summary>The explorer, the editor, the overview and the tabs.</summary>
 public class ExplorerTests {
 
     static TreeView Tree(CobraIDE ide) {

@@ -3,7 +3,7 @@ using System.Threading;
 using Gtk;
 using Xunit;
 
-/// <summary>Job 1 and jobs 10 to 18: start-up, the status bar, the toolbar, dialogs and the rest.</summary>
+/// <summary>Start-up, the status bar, the toolbar, the dialogs and the rest of the window.</summary>
 public class WindowTests {
 
     [Fact]
