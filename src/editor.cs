@@ -64,11 +64,7 @@ public class Editor :  global::Mono.TextEditor.TextEditor{
 		}
 		// Switches to the file named by the event and reloads it, discarding unsaved text in the
 		// buffer.
-		string previous = _file;
-		_file = e.File;
-		if (!Load()) {
-			_file = previous;
-		}
+		OnShow(e.File);
 		return;
 	}
 	/// <summary>
